@@ -188,9 +188,9 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
 
 
         /// <summary>
-        /// Returns positive-amount results for the cycle and scheme that are unlocked or whose lock
-        /// has expired, and locks them for five minutes. On any error it returns an empty list, so
-        /// the caller treats the failure as if there were no data.
+        /// Returns positive-amount results for the cycle and scheme that are not yet transferred and
+        /// are unlocked or whose lock has expired, and locks them for five minutes. Any error is
+        /// thrown on, so the step reports it as a failure.
         /// </summary>
         private async Task<List<Core.Domain.EvaluationResult>> GetCalculatedItemsReadyForPayout(long? cycleTransactionId, long? schemaId, int? instantCommissionRequest)
         {
@@ -198,7 +198,7 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
             {
                 // A locked row whose LockExpiration is null is never selected again.
                 var evaluationResults = await unitOfWork.EvaluationResults.
-                ListAllAsync(p => p.Amount > 0 && p.CycleTransactionID == cycleTransactionId && p.SchemaID == schemaId 
+                ListAllAsync(p => p.Amount > 0 && p.CycleTransactionID == cycleTransactionId && p.SchemaID == schemaId && !p.IsPaymentTransfered
                               && (!p.IsLocked || (p.LockExpiration != null && p.LockExpiration < DateTime.Now)));
                 // update LockDate And Expiration Date
                 {
@@ -219,7 +219,7 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
             }
             catch (Exception ex)
             {
-                return new List<Core.Domain.EvaluationResult>();
+                throw;
             }
         }
 

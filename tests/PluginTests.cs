@@ -68,22 +68,26 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout.Tests
         public async Task TakesOnlyPositiveUnlockedRowsOfThePairAndLocksThem()
         {
             var later = DateTime.Now.AddMinutes(3);
+            var earlier = DateTime.Now.AddMinutes(-1);
             var lockedRow = Row(5, "D1", 4);
             lockedRow.IsLocked = true;
             lockedRow.LockExpiration = later;
             var expiredRow = Row(6, "D1", 4);
             expiredRow.IsLocked = true;
-            expiredRow.LockExpiration = DateTime.Now.AddMinutes(-1);
+            expiredRow.LockExpiration = earlier;
+            var transferredRow = Row(8, "D1", 4);
+            transferredRow.IsPaymentTransfered = transferredRow.IsLocked = true;
+            transferredRow.LockExpiration = earlier;
 
             await Run(CycleFiveSchemeNine, Row(1, "D1", 4, cycle: 6), Row(2, "D1", 4, schema: 8), Row(3, "D1", 4, amount: 0),
-                Row(4, "D1", 4, amount: -5), lockedRow, expiredRow, Row(7, "D1", 5));
+                Row(4, "D1", 4, amount: -5), lockedRow, expiredRow, Row(7, "D1", 5), transferredRow);
 
-            foreach (var id in new long[] { 1, 2, 3, 4, 5 })
+            foreach (var id in new long[] { 1, 2, 3, 4, 5, 8 })
             {
                 var untouched = Stored(id);
                 Assert.Null(untouched.PayoutTransaction);
-                Assert.False(untouched.IsPaymentTransfered);
-                Assert.Equal(id == 5 ? later : null, untouched.LockExpiration);
+                Assert.Equal(id == 8, untouched.IsPaymentTransfered);
+                Assert.Equal(id == 5 ? later : id == 8 ? earlier : null, untouched.LockExpiration);
             }
             Assert.NotNull(Stored(6).PayoutTransaction);
             var otherStatus = Stored(7);
@@ -118,6 +122,13 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout.Tests
             var expected = Assert.ThrowsAny<JsonException>(() => JsonConvert.DeserializeObject<Dtos.PayoutDataFetchDto>("{\"DitinctCycleTrasactions\":["));
             Assert.Equal(Constant.Plugin_Process_Status_Faild, malformed[Constant.Plugin_Process_Status]);
             Assert.Equal(expected.Message, malformed[Constant.Plugin_Process_Status_Faild_Reason]);
+
+            var unitOfWork = new UnitOfWork(context);
+            context.Dispose();
+            var bag = new DataBag<object> { { Constant.Previous_Plugin_Input, new Dictionary<string, string> { { Constant.Plugin_Process_Key_PayoutDataFetch, CycleFiveSchemeNine } } } };
+            var loadError = (await new Plugin(unitOfWork, NullLogger<Plugin>.Instance, null).RunAsync(bag)).ResultBag.ContextData;
+            Assert.Equal(Constant.Plugin_Process_Status_Faild, loadError[Constant.Plugin_Process_Status]);
+            Assert.Contains("disposed", loadError[Constant.Plugin_Process_Status_Faild_Reason]);
         }
     }
 }
