@@ -29,6 +29,11 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout.Tests
         {
             context.EvaluationResults.AddRange(rows);
             context.SaveChanges();
+            return await RunPlugin(previousContextData);
+        }
+
+        private async Task<Dictionary<string, string>> RunPlugin(Dictionary<string, string> previousContextData)
+        {
             var plugin = new Plugin(new UnitOfWork(context), NullLogger<Plugin>.Instance, new MapperConfiguration(cfg => { }).CreateMapper());
             var bag = new DataBag<object> { { Constant.Previous_Plugin_Input, previousContextData } };
             return (await plugin.RunAsync(bag)).ResultBag.ContextData;
@@ -123,10 +128,8 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout.Tests
             Assert.Equal(Constant.Plugin_Process_Status_Faild, malformed[Constant.Plugin_Process_Status]);
             Assert.Equal(expected.Message, malformed[Constant.Plugin_Process_Status_Faild_Reason]);
 
-            var unitOfWork = new UnitOfWork(context);
             context.Dispose();
-            var bag = new DataBag<object> { { Constant.Previous_Plugin_Input, new Dictionary<string, string> { { Constant.Plugin_Process_Key_PayoutDataFetch, CycleFiveSchemeNine } } } };
-            var loadError = (await new Plugin(unitOfWork, NullLogger<Plugin>.Instance, null).RunAsync(bag)).ResultBag.ContextData;
+            var loadError = await RunPlugin(new Dictionary<string, string> { { Constant.Plugin_Process_Key_PayoutDataFetch, CycleFiveSchemeNine } });
             Assert.Equal(Constant.Plugin_Process_Status_Faild, loadError[Constant.Plugin_Process_Status]);
             Assert.Contains("disposed", loadError[Constant.Plugin_Process_Status_Faild_Reason]);
         }
