@@ -44,7 +44,7 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
             {
                 // Reads the previous step's output by key. A missing key or malformed JSON throws
                 // and lands in the catch as a failed status.
-                PayoutDataFetchDto payoutDataFetch = (PayoutDataFetchDto)JsonConvert.DeserializeObject<PayoutDataFetchDto>(adapterDataBag[Constant.Previous_Plugin_Input][Constant.Plugin_Process_Key_PayoutDataFetch]);
+                PayoutDataFetchDto payoutDataFetch = JsonConvert.DeserializeObject<PayoutDataFetchDto>(adapterDataBag[Constant.Previous_Plugin_Input][Constant.Plugin_Process_Key_PayoutDataFetch]);
 
                 DateTime stDate = DateTime.Now;
 
