@@ -46,8 +46,6 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
                 // and lands in the catch as a failed status.
                 PayoutDataFetchDto payoutDataFetch = JsonConvert.DeserializeObject<PayoutDataFetchDto>(adapterDataBag[Constant.Previous_Plugin_Input][Constant.Plugin_Process_Key_PayoutDataFetch]);
 
-                DateTime stDate = DateTime.Now;
-
                 if (payoutDataFetch!=null)
                 {
                     if (payoutDataFetch.DitinctCycleTrasactions != null && payoutDataFetch.DitinctCycleTrasactions.Count > 0)
@@ -70,7 +68,6 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
                         result.ResultBag.ContextData.Add(Constant.Plugin_Process_Status, Constant.Plugin_Process_Status_MarkAsComplete);
                         result.ResultBag.ContextData.Add(Constant.Plugin_Process_Status_Faild_Reason, "Empty Payout Data Fetch");
                     }
-                    TimeSpan RDate = DateTime.Now - stDate;
                 }
                 else
                 {
@@ -98,7 +95,6 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
         private async Task InsertPayoutTransactionsPerCycle(long cycleTransactionId, long schemaId)
         {
             List<Core.Domain.EvaluationResult> evaluationResults = new List<Core.Domain.EvaluationResult>();
-            List<Core.Domain.PayoutTransaction> payoutTransactions = new List<Core.Domain.PayoutTransaction>();
 
             DateTime currentDate = DateTime.Now;
             int approvedStatus = 4;     //Approved
