@@ -190,33 +190,26 @@ namespace EVBERO.CommissionEngine.Plugins.PayoutManager.InsertPayout
         /// </summary>
         private async Task<List<Core.Domain.EvaluationResult>> GetCalculatedItemsReadyForPayout(long? cycleTransactionId, long? schemaId, int? instantCommissionRequest)
         {
-            try
+            // A locked row whose LockExpiration is null is never selected again.
+            var evaluationResults = await unitOfWork.EvaluationResults.
+            ListAllAsync(p => p.Amount > 0 && p.CycleTransactionID == cycleTransactionId && p.SchemaID == schemaId && !p.IsPaymentTransfered
+                          && (!p.IsLocked || (p.LockExpiration != null && p.LockExpiration < DateTime.Now)));
+            // update LockDate And Expiration Date
             {
-                // A locked row whose LockExpiration is null is never selected again.
-                var evaluationResults = await unitOfWork.EvaluationResults.
-                ListAllAsync(p => p.Amount > 0 && p.CycleTransactionID == cycleTransactionId && p.SchemaID == schemaId && !p.IsPaymentTransfered
-                              && (!p.IsLocked || (p.LockExpiration != null && p.LockExpiration < DateTime.Now)));
-                // update LockDate And Expiration Date
+                foreach (var result in evaluationResults)
                 {
-                    foreach (var result in evaluationResults)
-                    {
-                        result.IsLocked = true;
-                        // The expiry is measured from each row's own update time, so it can differ
-                        // slightly between rows in one batch.
-                        DateTime expirationDate= DateTime.Now.AddMinutes(5);
-                        result.LockExpiration = expirationDate;
-                        await unitOfWork.EvaluationResults.UpdateAsync(result);
-                    }
-                    // All the locks are saved in one commit before returning, so the rows are
-                    // claimed before any payout work starts.
-                    await unitOfWork.CompleteAsync();
+                    result.IsLocked = true;
+                    // The expiry is measured from each row's own update time, so it can differ
+                    // slightly between rows in one batch.
+                    DateTime expirationDate= DateTime.Now.AddMinutes(5);
+                    result.LockExpiration = expirationDate;
+                    await unitOfWork.EvaluationResults.UpdateAsync(result);
                 }
-                return new List<Core.Domain.EvaluationResult>(evaluationResults);
+                // All the locks are saved in one commit before returning, so the rows are
+                // claimed before any payout work starts.
+                await unitOfWork.CompleteAsync();
             }
-            catch (Exception ex)
-            {
-                throw;
-            }
+            return new List<Core.Domain.EvaluationResult>(evaluationResults);
         }
 
 
